@@ -54,8 +54,8 @@ namespace Ixlelin.UserPanel
 	
 			if (cDefined_Code == "LOOKUP")
 			{
-				// An empty column option falls back to searching MR_NO, and stores the lookup text
-				// as the remembered column.
+				// An empty column option falls back to searching MR_NO, and stores MR_NO as the
+				// remembered column.
 				if (_UID08029AV.ZZWebOption != "")
 				{
 					// A single chosen column is passed through as is and remembered in the panel
@@ -98,7 +98,7 @@ namespace Ixlelin.UserPanel
 					_XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "MR_NO";
 					
 					_UID08029AV.ZZPanels["UID08029A", "lookup"] = _UID08029AV.ZZLookup;
-					_UID08029AV.ZZPanels["UID08029A", "column"] = _UID08029AV.ZZLookup;
+					_UID08029AV.ZZPanels["UID08029A", "column"] = "MR_NO";
 				}
 			}
 
