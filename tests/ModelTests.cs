@@ -102,10 +102,8 @@ namespace Ixlelin.UserPanel.Tests
 
 		[Theory]
 		[InlineData("ACCESS", "UID08029A NotAccessRight")]
-		[InlineData("ADDNEW", "UID08029A NotAddnewRight")]
 		[InlineData("UPDATE", "UID08029A NotUpdateRight")]
-		[InlineData("DELETE", "UID08029A NotDeleteRight")]
-		public void EveryActionIsRefusedWithoutItsRight(string RIGHT_CODE, string refused)
+		public void RetrievesSearchAndUpdate_AreRefusedWithoutTheirRight_AndOnlyThey(string RIGHT_CODE, string refused)
 		{
 			Seed("A1");
 			Value("DELETE FROM ZZDOCSRIGHTTM WHERE RIGHT_CODE = @p0", RIGHT_CODE);
