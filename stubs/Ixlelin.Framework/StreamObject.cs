@@ -41,6 +41,7 @@ namespace Dot.StreamObject
 		private string _DbName;
 		private SqliteConnection _Connection;
 		private SqliteTransaction _Transaction;
+		private Dictionary<string, List<string>> _Keys = new Dictionary<string, List<string>>();
 		internal Dictionary<string, List<object>> Bindings = new Dictionary<string, List<object>>();
 		public bool Writeable = false;
 
@@ -107,14 +108,19 @@ namespace Dot.StreamObject
 		}
 
 		/// <summary>
-		/// The table's key columns, as the table itself declares them.
+		/// The table's key columns, as the table itself declares them; read once a context.
 		/// </summary>
 		internal List<string> Keys(string table)
 		{
-			List<object[]> columns = Run("PRAGMA table_info(" + ZZTable.Name(table) + ")", new List<object>());
-			columns.RemoveAll(column => Convert.ToInt64(column[5]) == 0);
-			columns.Sort((a, b) => Convert.ToInt64(a[5]).CompareTo(Convert.ToInt64(b[5])));
-			return columns.ConvertAll(column => (string) column[1]);
+			List<string> keys;
+			if (!_Keys.TryGetValue(table, out keys))
+			{
+				List<object[]> columns = Run("PRAGMA table_info(" + ZZTable.Name(table) + ")", new List<object>());
+				columns.RemoveAll(column => Convert.ToInt64(column[5]) == 0);
+				columns.Sort((a, b) => Convert.ToInt64(a[5]).CompareTo(Convert.ToInt64(b[5])));
+				_Keys[table] = keys = columns.ConvertAll(column => (string) column[1]);
+			}
+			return keys;
 		}
 
 		public EntityObject RetrieveEntity(EntityObject entity)
