@@ -193,7 +193,7 @@ namespace Ixlelin.UserPanel
 			zZQLite.Make();
 			QueryRows objRows = new QueryRows(Trans);
 			objRows.CommandText = zZQLite.SQLStatement;
-			objRows.Top = 10;
+			objRows.Top = zZSQLStatement.Restrict;
 			objRows.Open();
 			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
@@ -437,6 +437,7 @@ namespace Ixlelin.UserPanel
 			objRetrieveEntity = new CriteriaRetrieve(typeof(MRVHDTMEntity));
 			objCondition = objRetrieveEntity.NewCondition();
 			objCondition.Equals("MR_NO", _Entity.MR_NO);
+			_DataPermission.TABLE_NAME = "MRVHDTM";
 			_DataPermission.UpdateCondition(objCondition);
 			EntityObject objEntityObject = Trans.RetrieveEntity(objRetrieveEntity);
 			if (objEntityObject != null) {

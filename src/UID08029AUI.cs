@@ -314,7 +314,8 @@ namespace Ixlelin.UserPanel
 			}
 			catch (LogisticException xe)
 			{
-				// Only LogisticException is shown to the user; other exceptions are only logged.
+				// A LogisticException is shown to the user as it is; other exceptions below are
+				// shown as a SystemError with their message.
 				_UID08029AV.Exceptions.Add(xe);
 				ZZTrace.Error(ZFILE_NAME, xe);
 				
@@ -331,6 +332,7 @@ namespace Ixlelin.UserPanel
 			}
 			catch(Exception xe4)
 			{
+				_UID08029AV.Exceptions.Add(new LogisticException("UID08029A", "SystemError", xe4.Message));
 				ZZTrace.Error(ZFILE_NAME, xe4);
 				
 				try

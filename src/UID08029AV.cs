@@ -653,8 +653,10 @@ oXForm.AddXDepend(oXDepend.Depends);
 				
 			
 				
-                // Only the buttons from the basic toolbar are added to the window here.
+                // The basic toolbar, then the function and print buttons, are added to the window.
                 oWindow.AddToolBar(objWebBTNS);
+                oWindow.AddToolBar(zx_Btns.XWebBTNS);
+                oWindow.AddToolBar(zxBTNS.XWebBTNS);
 
                 
 

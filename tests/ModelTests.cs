@@ -117,21 +117,30 @@ namespace Ixlelin.UserPanel.Tests
 		}
 
 		[Fact]
-		public void Search_FiltersByUpToThreeColumns_AndGivesEachRowItsPkData()
+		public void Search_FiltersByUpToThreeColumns_GivesEachRowItsPkData_AndKeepsToTheRequestedTop()
 		{
 			Seed("A1", "CT01", "pump");
 			Seed("A2", "CT02", "pump");
 			Seed("A3", "CT02", "valve");
+			for (int i = 4; i <= 12; i++)
+			{
+				Seed("A" + i);
+			}
+			UID08029AM model = Model();
 			XEventArgs args = new XEventArgs();
 			args.Top = 10;
 			args.Data["T1"] = "MRVHDTM.CTR_CODE";
 			args.Data["V1"] = "CT02";
 			args.Data["T3"] = "MRVHDTM.MR_ODTP_RMKS";
 			args.Data["V3"] = "pump";
-			List<VContexts> rows = Model().Search(args, new UID08029AE()).Wxf.Rows;
+			List<VContexts> rows = model.Search(args, new UID08029AE()).Wxf.Rows;
 			Assert.Equal("A2", rows.Single()["MR_NO"]);
 			Assert.Equal(ZZGeneral.Base64Encoder("MR_NO=A2"), rows.Single()["PK_DATA"]);
 			Assert.Equal("2026-12-01", rows.Single()["MR_ODTP_DATE"]);
+			args = new XEventArgs();
+			args.Top = 20;
+			Assert.Equal(12, model.Search(args, new UID08029AE()).Wxf.Rows.Count);
+			model.Trans.Close();
 		}
 
 		[Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Text.RegularExpressions;
 using System.Web;
+using Mono.Data.Sqlite;
 using Xunit;
 
 using WebHost;
@@ -129,7 +130,19 @@ namespace Ixlelin.UserPanel.Tests
 		public void Update_SavesTheFormAndTheChangeStamps()
 		{
 			Seed("A1");
-			string page = Post("ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form);
+			string page;
+			using (SqliteConnection other = new SqliteConnection("Data Source=" + DbName))
+			{
+				// Another writer holds the database: the update fails, and the page says so.
+				other.Open();
+				using (SqliteTransaction writing = other.BeginTransaction())
+				{
+					page = Post("ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form);
+				}
+			}
+			Assert.StartsWith("UID08029A SystemError", Exceptions(page));
+			Assert.Equal("", Value("SELECT MR_ODTP_RMKS FROM MRVHDTM WHERE MR_NO = 'A1'"));
+			page = Post("ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form);
 			Assert.Equal("", Exceptions(page));
 			Assert.Equal("DEMO", Caption(page, "UZCHG_USER"));
 			Assert.Equal("CT02|bolts|DEMO", Value("SELECT CTR_CODE || '|' || MR_ODTP_RMKS || '|' || ZCHG_USER FROM MRVHDTM WHERE MR_NO = 'A1'"));

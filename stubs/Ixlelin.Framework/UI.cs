@@ -589,7 +589,7 @@ namespace Ixlelin.Framework.UI
 
 		public void AddToolBar(WebBTNS objWebBTNS)
 		{
-			_Buttons = objWebBTNS;
+			_Buttons.AddRange(objWebBTNS);
 		}
 
 		/// <summary>
