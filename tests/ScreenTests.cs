@@ -130,6 +130,7 @@ namespace Ixlelin.UserPanel.Tests
 		public void Update_SavesTheFormAndTheChangeStamps()
 		{
 			Seed("A1");
+			string update = "ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form;
 			string page;
 			using (SqliteConnection other = new SqliteConnection("Data Source=" + DbName))
 			{
@@ -137,12 +138,12 @@ namespace Ixlelin.UserPanel.Tests
 				other.Open();
 				using (SqliteTransaction writing = other.BeginTransaction())
 				{
-					page = Post("ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form);
+					page = Post(update);
 				}
 			}
 			Assert.StartsWith("UID08029A SystemError", Exceptions(page));
 			Assert.Equal("", Value("SELECT MR_ODTP_RMKS FROM MRVHDTM WHERE MR_NO = 'A1'"));
-			page = Post("ZZEventArgs=UPDATE&Txt_MRVHDTM_MR_NO=A1&Txt_MRVHDTM_MR_ODTP_DATE=2026-12-04&" + Form);
+			page = Post(update);
 			Assert.Equal("", Exceptions(page));
 			Assert.Equal("DEMO", Caption(page, "UZCHG_USER"));
 			Assert.Equal("CT02|bolts|DEMO", Value("SELECT CTR_CODE || '|' || MR_ODTP_RMKS || '|' || ZCHG_USER FROM MRVHDTM WHERE MR_NO = 'A1'"));

@@ -175,11 +175,11 @@ namespace Dot.StreamObject
 			List<object> values = new List<object>();
 			List<string> sets = new List<string>();
 			List<string> marks = new List<string>();
-			foreach (PropertyInfo property in map.Properties)
+			for (int i = 0; i < map.Properties.Count; i++)
 			{
 				marks.Add("@p" + values.Count);
-				sets.Add(ZZTable.Name(map.Column(property)) + " = @p" + values.Count);
-				values.Add(property.GetValue(entity, null));
+				sets.Add(ZZTable.Name(map.Columns[i]) + " = @p" + values.Count);
+				values.Add(map.Properties[i].GetValue(entity, null));
 			}
 			if (entity.Verified)
 			{
@@ -206,9 +206,8 @@ namespace Dot.StreamObject
 			List<string> terms = new List<string>();
 			foreach (string key in Keys(map.Table))
 			{
-				PropertyInfo property = map.Properties.Find(p => map.Column(p) == key);
 				terms.Add(ZZTable.Name(key) + " = @p" + values.Count);
-				values.Add(property.GetValue(entity, null));
+				values.Add(map.Properties[map.Columns.IndexOf(key)].GetValue(entity, null));
 			}
 			return string.Join(" AND ", terms);
 		}
@@ -252,6 +251,7 @@ namespace Dot.StreamObject
 	{
 		public string Table = "";
 		public List<PropertyInfo> Properties = new List<PropertyInfo>();
+		public List<string> Columns = new List<string>();
 
 		public Mapping(Type type)
 		{
@@ -262,18 +262,14 @@ namespace Dot.StreamObject
 				{
 					Table = mapping.TableName;
 					Properties.Add(property);
+					Columns.Add(mapping.ColumnName);
 				}
 			}
 		}
 
-		public string Column(PropertyInfo property)
-		{
-			return ((AttributeMapping) Attribute.GetCustomAttribute(property, typeof(AttributeMapping))).ColumnName;
-		}
-
 		public string Select
 		{
-			get { return string.Join(", ", Properties.ConvertAll(p => ZZTable.Name(Column(p)))); }
+			get { return string.Join(", ", Columns.ConvertAll(ZZTable.Name)); }
 		}
 
 		public void Fill(EntityObject entity, object[] row)
