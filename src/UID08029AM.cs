@@ -179,25 +179,25 @@ namespace Ixlelin.UserPanel
 				_Entity.Exceptions.Add(new LogisticException("UID08029A", "NotAccessRight", ""));
 				return _Entity;
 			}
-			ZZSQLStatement zZSQLStatement = new ZZSQLStatement();
-			zZSQLStatement.Trans = Trans;
-			zZSQLStatement.UID_CODE = "UID08029A";
-			zZSQLStatement.ZZLiveBlock = ZZLiveBlock;
-			zZSQLStatement.Restrict = objEventArgs.Top + 1;
-			zZSQLStatement.Process("QID08029A");
-			ZZQLite zZQLite = zZSQLStatement.oZZQLite;
+			ZZSQLStatement objZZSQLStatement = new ZZSQLStatement();
+			objZZSQLStatement.Trans = Trans;
+			objZZSQLStatement.UID_CODE = "UID08029A";
+			objZZSQLStatement.ZZLiveBlock = ZZLiveBlock;
+			objZZSQLStatement.Restrict = objEventArgs.Top + 1;
+			objZZSQLStatement.Process("QID08029A");
+			ZZQLite objZZQLite = objZZSQLStatement.oZZQLite;
 
-			zZQLite.AddXWhereClause("", objEventArgs.Data["T1"], objEventArgs.Data["V1"]);
-			zZQLite.AddXWhereClause("", objEventArgs.Data["T2"], objEventArgs.Data["V2"]);
-			zZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
-			zZQLite.Make();
+			objZZQLite.AddXWhereClause("", objEventArgs.Data["T1"], objEventArgs.Data["V1"]);
+			objZZQLite.AddXWhereClause("", objEventArgs.Data["T2"], objEventArgs.Data["V2"]);
+			objZZQLite.AddXWhereClause("", objEventArgs.Data["T3"], objEventArgs.Data["V3"]);
+			objZZQLite.Make();
 			QueryRows objRows = new QueryRows(Trans);
-			objRows.CommandText = zZQLite.SQLStatement;
-			objRows.Top = zZSQLStatement.Restrict;
+			objRows.CommandText = objZZQLite.SQLStatement;
+			objRows.Top = objZZSQLStatement.Restrict;
 			objRows.Open();
 			Wxf objWxf = new Wxf();
 			objWxf.XDeclareStart();
-			foreach(AttributeMapping objAttributeMapping in zZQLite.AttributeMappings) {
+			foreach(AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings) {
 				objWxf.XDeclare(objAttributeMapping);
 			}
 			objWxf.XDeclareFinal();
@@ -207,7 +207,7 @@ namespace Ixlelin.UserPanel
 				string PK_DATA = "";
 				objWxf.AddNew();
 				int i = 0;
-				foreach(AttributeMapping objAttributeMapping in zZQLite.AttributeMappings) {
+				foreach(AttributeMapping objAttributeMapping in objZZQLite.AttributeMappings) {
 					object objValue = objRows[i];
 					objWxf[objAttributeMapping.Name] = objValue;
 					objZZCOLUMN.getDefault(objAttributeMapping.TableName, objAttributeMapping.ColumnName);
@@ -503,8 +503,7 @@ namespace Ixlelin.UserPanel
 					List<EntityObject> objMRVDTLMEntitys = Trans.RetrieveEntitys(objRetrieveEntity02);
 					for (int i=0; i<objMRVDTLMEntitys.Count;i++)
 					{
-						MRVDTLMEntity objMRVDTLMEntity02 = (MRVDTLMEntity) objMRVDTLMEntitys[i];
-						Trans.DeleteEntity(objMRVDTLMEntity02);
+						Trans.DeleteEntity(objMRVDTLMEntitys[i]);
 					}
 
 
