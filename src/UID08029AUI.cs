@@ -276,9 +276,7 @@ namespace Ixlelin.UserPanel
 			_XEventArgs.STATUS_CODE = _UID08029AV.ZZVIEW_STATUS_CODE;
 			_XEventArgs.Sender = "UID08029A";			
 			
-			// The cast yields null if UserDefine returns another type, and the next line would
-			// then throw.
-			UID08029AE tEntity = _UID08029AM.UserDefine(_XEventArgs, _UID08029AV.Entity) as UID08029AE;
+			UID08029AE tEntity = _UID08029AM.UserDefine(_XEventArgs, _UID08029AV.Entity);
 			
 			// User-defined actions never commit here, so any writes they make depend on the
 			// transaction closing in Process.
@@ -356,7 +354,6 @@ namespace Ixlelin.UserPanel
 		{
 			_UID08029AV.OnInit(objHttpContext);
 			
-			this.DbName = _UID08029AV.DbName;
 			this.DbName = _UID08029AV.DbName;
 			this.ZZEventArgs = _UID08029AV.ZZEventArgs;
 			this.ZZVIEW_STATUS_CODE = _UID08029AV.ZZVIEW_STATUS_CODE;
