@@ -263,9 +263,9 @@ namespace Ixlelin.UserPanel
                     oXDepend.UID_CODE = UID_CODE;
                     oXDepend.Trans = Trans;
 
-                    ZZCDF obj1 = new ZZCDF();
-                    obj1.UID_CODE = UID_CODE;
-                    obj1.Trans = Trans;			
+                    ZZCDF objZZCDF = new ZZCDF();
+                    objZZCDF.UID_CODE = UID_CODE;
+                    objZZCDF.Trans = Trans;			
                     oXForm = new XForm();			
                 oXForm.UID_CODE = UID_CODE;
                 oXForm.DbName = DbName;
@@ -453,12 +453,12 @@ namespace Ixlelin.UserPanel
                 objMRVHDTM_MR_ODTP_RMKS.LINE_REVEAL = false;
                 oXForm.AddObject(objMRVHDTM_MR_ODTP_RMKS);
                 // Custom fields must be processed before the loop reads ZZCDFS.
-                obj1.Process();
+                objZZCDF.Process();
                 // One control per custom field. D gives a date box, L a check box and N a float
                 // box; any other type code, including an empty one, falls back to a text box.
                 // Every custom field starts a new row, and ORDINAL places it among the fixed
                 // fields' indexes.
-                foreach ( VContexts zz_CDF in obj1.ZZCDFS){
+                foreach ( VContexts zz_CDF in objZZCDF.ZZCDFS){
                     AComponent zz_CDF_Component;
                     if(zz_CDF.getValue("CDF_TP_CODE")=="D"){
                               zz_CDF_Component = new WebDateBox();
@@ -567,8 +567,6 @@ namespace Ixlelin.UserPanel
     objMRVHDTM_XUID_CODE.Text = "UID08029A";
     oXForm.AuthObject(objMRVHDTM_XUID_CODE);
 
-_Captions.Caption(UID_CODE,"lbl_XUID_CODE");
-
 
 // Dependencies are resolved after all controls, custom fields included, have been added. They are
 // then handed to the form.
@@ -633,30 +631,30 @@ oXForm.AddXDepend(oXDepend.Depends);
                 zx_DB_Toolbar.Process();
                 objWebBTNS = zx_DB_Toolbar.XWebBTNS;
 
-                ZZBTNS zx_Btns = new ZZBTNS();
-                zx_Btns.BTNS_CODE = "UID08029A_FUNS;Basic_VFS";
-                zx_Btns.UID_CODE = UID_CODE;
-                zx_Btns.BTN_CLASS_CODE = "FUNS";
-                zx_Btns.Trans = Trans;
-				zx_Btns.DATA_STATUS_CODE = _UID08029AEntity.DATA_STATUS_CODE;
-                zx_Btns.Process();
+                ZZBTNS zx_Funs_Btns = new ZZBTNS();
+                zx_Funs_Btns.BTNS_CODE = "UID08029A_FUNS;Basic_VFS";
+                zx_Funs_Btns.UID_CODE = UID_CODE;
+                zx_Funs_Btns.BTN_CLASS_CODE = "FUNS";
+                zx_Funs_Btns.Trans = Trans;
+				zx_Funs_Btns.DATA_STATUS_CODE = _UID08029AEntity.DATA_STATUS_CODE;
+                zx_Funs_Btns.Process();
 
                 
-                ZZBTNS zxBTNS = new ZZBTNS();
-                zxBTNS.BTNS_CODE = "ADVANCE;UID08029A";
-                zxBTNS.UID_CODE = UID_CODE;
-                zxBTNS.BTN_CLASS_CODE = "PRINT";
-                zxBTNS.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
-                zxBTNS.Trans = Trans;
-				zxBTNS.DATA_STATUS_CODE = _UID08029AEntity.DATA_STATUS_CODE;
-                zxBTNS.Process();
+                ZZBTNS zx_Print_Btns = new ZZBTNS();
+                zx_Print_Btns.BTNS_CODE = "ADVANCE;UID08029A";
+                zx_Print_Btns.UID_CODE = UID_CODE;
+                zx_Print_Btns.BTN_CLASS_CODE = "PRINT";
+                zx_Print_Btns.VIEW_STAGEU_CODE = ZZVIEW_STAGEU_CODE;
+                zx_Print_Btns.Trans = Trans;
+				zx_Print_Btns.DATA_STATUS_CODE = _UID08029AEntity.DATA_STATUS_CODE;
+                zx_Print_Btns.Process();
 				
 			
 				
                 // The basic toolbar, then the function and print buttons, are added to the window.
                 oWindow.AddToolBar(objWebBTNS);
-                oWindow.AddToolBar(zx_Btns.XWebBTNS);
-                oWindow.AddToolBar(zxBTNS.XWebBTNS);
+                oWindow.AddToolBar(zx_Funs_Btns.XWebBTNS);
+                oWindow.AddToolBar(zx_Print_Btns.XWebBTNS);
 
                 
 
